@@ -1,0 +1,139 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using Awesome.Iiko.ViewSession;
+using Plugin.Extensions;
+using Resto.Front.Api;
+using Resto.Front.Api.Attributes;
+using Serilog;
+using SailPlay = Plugin.SailPlay.Main;
+
+namespace Plugin
+{
+  [PluginLicenseModuleId(Consts.PluginLicenseModuleId)]
+  public sealed class EntryPoint : IFrontPlugin, IDisposable
+  {
+    private readonly Stack<IDisposable> subscriptions;
+
+    public EntryPoint()
+    {
+      subscriptions = new Stack<IDisposable>();
+      // Any failure during start is written to the terminal log and swallowed, so a faulty add-on
+      // never stops the constructor; later steps are skipped.
+      try
+      {
+        InitializeComponents();
+        ViewSession.Initialize();
+        // SailPlay.Run pushes what it opens onto subscriptions, so Dispose can release them in
+        // reverse order of creation.
+        SailPlay.Run(subscriptions, Consts.ProjectName, Consts.ReleaseType, Consts.ReleaseVersion);
+        Log.Warning(
+          "Start project:{ProjectName}, version:{ReleaseVersion}, env:{ReleaseType}",
+          Consts.ProjectName, Consts.ReleaseVersion, Consts.ReleaseType
+        );
+      }
+      catch (Exception e)
+      {
+        PluginContext.Log.Error(e.Message, e);
+      }
+    }
+
+    private void InitializeComponents()
+    {
+      // The logger must exist before the SailPlay context starts, so that its startup can already
+      // log.
+      InitializeLogger();
+      Plugin.SailPlay.PluginContext.Initialize();
+    }
+
+    private static void InitializeLogger()
+    {
+      var loggerConfiguration = new LoggerConfiguration()
+        .Enrich.WithProperty("ProjectName", Consts.ProjectName)
+        .Enrich.WithProperty("SourceName", Consts.SourceName)
+        .Enrich
+        .WithProperty("ReleaseVersion", Consts.ReleaseVersion)
+        .Enrich.WithProperty("ReleaseType", Consts.ReleaseType)
+        .WriteTo
+        .Sentry(
+          item =>
+          {
+            item.Dsn = Consts.SentryDsn;
+            item.SendDefaultPii = true;
+            item.StackTraceMode = Sentry.StackTraceMode.Enhanced;
+            item.MaxBreadcrumbs = 100;
+            item.Environment = Consts.ReleaseType;
+            item.Release = Consts.ReleaseVersion;
+            item.MinimumBreadcrumbLevel = Serilog.Events.LogEventLevel.Information;
+            item.MinimumEventLevel = Serilog.Events.LogEventLevel.Warning;
+            item.DefaultTags.Add("ProjectName", Consts.ProjectName);
+            item.DefaultTags.Add("SourceName", Consts.SourceName);
+            item.DefaultTags.Add("ReleaseVersion", Consts.ReleaseVersion);
+            item.DefaultTags.Add("ReleaseType", Consts.ReleaseType);
+            AddIikoTags(item);
+          }
+        );
+      // Every event goes to the terminal log; Sentry sends only Warning and above as events and
+      // keeps Information and above as breadcrumbs.
+      Log
+        .Logger = loggerConfiguration.WriteTo
+        .IikoSink()
+        .CreateLogger();
+    }
+
+    /// <summary>
+    /// These tags are read from the host once, when the logger is built, and do not follow later
+    /// changes.
+    /// </summary>
+    private static void AddIikoTags(Sentry.Serilog.SentrySerilogOptions item)
+    {
+      var terminal = PluginContext.Operations.GetHostTerminal();
+      item.DefaultTags.Add("TerminalId", terminal.Id.ToString());
+      item.DefaultTags.Add("TerminalName", terminal.Name);
+      var restaurant = PluginContext.Operations.GetHostRestaurant();
+      item.DefaultTags.Add("RestaurantName", restaurant.Name);
+      item.DefaultTags.Add("DepartmentCode", restaurant.DepartmentCode);
+    }
+
+    public void Dispose()
+    {
+      try
+      {
+        // InvalidComObjectException is ignored here and in the loop below, since the COM side may
+        // already be released during shutdown.
+        SailPlay.Stop();
+      }
+      catch (System.Runtime.InteropServices.InvalidComObjectException) { }
+      catch (Exception e)
+      {
+        PluginContext.Log.Error(e.Message, e);
+      }
+      // Each subscription is disposed separately, so one failure does not stop the rest from being
+      // released.
+      while (subscriptions.Any())
+      {
+        try
+        {
+          subscriptions.Pop().Dispose();
+        }
+        catch (System.Runtime.InteropServices.InvalidComObjectException) { }
+        catch (Exception e)
+        {
+          PluginContext.Log.Error(e.Message, e);
+        }
+      }
+      try
+      {
+        ViewSession.Shutdown();
+      }
+      catch (Exception e)
+      {
+        PluginContext.Log.Error(e.Message, e);
+      }
+      // Flushing before the final message lets queued events, including Sentry ones, go out while
+      // the host is still alive.
+      Log.CloseAndFlush();
+      PluginContext.Log.Info("Plugin stopped.");
+    }
+  }
+}
