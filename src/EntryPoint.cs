@@ -6,7 +6,6 @@ using Plugin.Extensions;
 using Resto.Front.Api;
 using Resto.Front.Api.Attributes;
 using Serilog;
-using SailPlay = Plugin.SailPlay.Main;
 
 namespace Plugin
 {
@@ -26,7 +25,7 @@ namespace Plugin
         ViewSession.Initialize();
         // SailPlay.Run pushes what it opens onto subscriptions, so Dispose can release them in
         // reverse order of creation.
-        SailPlay.Run(subscriptions, Consts.ProjectName, Consts.ReleaseType, Consts.ReleaseVersion);
+        SailPlay.Main.Run(subscriptions, Consts.ProjectName, Consts.ReleaseType, Consts.ReleaseVersion);
         Log.Warning(
           "Start project:{ProjectName}, version:{ReleaseVersion}, env:{ReleaseType}",
           Consts.ProjectName, Consts.ReleaseVersion, Consts.ReleaseType
@@ -101,7 +100,7 @@ namespace Plugin
       {
         // InvalidComObjectException is ignored here and in the loop below, since the COM side may
         // already be released during shutdown.
-        SailPlay.Stop();
+        SailPlay.Main.Stop();
       }
       catch (System.Runtime.InteropServices.InvalidComObjectException) { }
       catch (Exception e)
