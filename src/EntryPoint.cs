@@ -55,21 +55,21 @@ namespace Plugin
         .Enrich.WithProperty("ReleaseType", Consts.ReleaseType)
         .WriteTo
         .Sentry(
-          item =>
+          options =>
           {
-            item.Dsn = Consts.SentryDsn;
-            item.SendDefaultPii = true;
-            item.StackTraceMode = Sentry.StackTraceMode.Enhanced;
-            item.MaxBreadcrumbs = 100;
-            item.Environment = Consts.ReleaseType;
-            item.Release = Consts.ReleaseVersion;
-            item.MinimumBreadcrumbLevel = Serilog.Events.LogEventLevel.Information;
-            item.MinimumEventLevel = Serilog.Events.LogEventLevel.Warning;
-            item.DefaultTags.Add("ProjectName", Consts.ProjectName);
-            item.DefaultTags.Add("SourceName", Consts.SourceName);
-            item.DefaultTags.Add("ReleaseVersion", Consts.ReleaseVersion);
-            item.DefaultTags.Add("ReleaseType", Consts.ReleaseType);
-            AddIikoTags(item);
+            options.Dsn = Consts.SentryDsn;
+            options.SendDefaultPii = true;
+            options.StackTraceMode = Sentry.StackTraceMode.Enhanced;
+            options.MaxBreadcrumbs = 100;
+            options.Environment = Consts.ReleaseType;
+            options.Release = Consts.ReleaseVersion;
+            options.MinimumBreadcrumbLevel = Serilog.Events.LogEventLevel.Information;
+            options.MinimumEventLevel = Serilog.Events.LogEventLevel.Warning;
+            options.DefaultTags.Add("ProjectName", Consts.ProjectName);
+            options.DefaultTags.Add("SourceName", Consts.SourceName);
+            options.DefaultTags.Add("ReleaseVersion", Consts.ReleaseVersion);
+            options.DefaultTags.Add("ReleaseType", Consts.ReleaseType);
+            AddIikoTags(options);
           }
         );
       // Every event goes to the terminal log; Sentry sends only Warning and above as events and
@@ -84,14 +84,14 @@ namespace Plugin
     /// These tags are read from the host once, when the logger is built, and do not follow later
     /// changes.
     /// </summary>
-    private static void AddIikoTags(Sentry.Serilog.SentrySerilogOptions item)
+    private static void AddIikoTags(Sentry.Serilog.SentrySerilogOptions options)
     {
       var terminal = PluginContext.Operations.GetHostTerminal();
-      item.DefaultTags.Add("TerminalId", terminal.Id.ToString());
-      item.DefaultTags.Add("TerminalName", terminal.Name);
+      options.DefaultTags.Add("TerminalId", terminal.Id.ToString());
+      options.DefaultTags.Add("TerminalName", terminal.Name);
       var restaurant = PluginContext.Operations.GetHostRestaurant();
-      item.DefaultTags.Add("RestaurantName", restaurant.Name);
-      item.DefaultTags.Add("DepartmentCode", restaurant.DepartmentCode);
+      options.DefaultTags.Add("RestaurantName", restaurant.Name);
+      options.DefaultTags.Add("DepartmentCode", restaurant.DepartmentCode);
     }
 
     public void Dispose()
